@@ -1,0 +1,169 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Select-or-buy button for the gang look. A tap selects it once unlocked; otherwise it opens a buy
+/// popup, or a popup leading to the currency tab when currency is short.
+/// </summary>
+public class GangBABACheckboxClick : MonoBehaviour {
+    public GameObject m_popupPos;
+
+    public GameObject PlusImage;
+
+    UIButton button;
+
+    /// <summary>
+    /// 백그라운드 조정
+    /// </summary>
+    public GameObject gBackGound;
+    UISprite BackGround;
+    TweenAlpha Alpha;
+
+    /// <summary>
+    /// Caches the button and the child named "Background". The child must carry both a UISprite and
+    /// a TweenAlpha.
+    /// </summary>
+    void Awake() {
+        if (button == null) {
+            button = gameObject.GetComponent<UIButton>();
+        }
+
+
+        // 백그라운드 조정
+        if (BackGround == null) {
+            BackGround = gameObject.transform.Find("Background").gameObject.GetComponent<UISprite>();
+        }
+        if (Alpha == null) {
+            Alpha = gameObject.transform.Find("Background").gameObject.GetComponent<TweenAlpha>();
+        }
+
+    }
+
+    void OnEnable() {
+        // Started by name, so renaming enableInit silently stops this start-up work.
+        StartCoroutine("enableInit");
+    }
+
+    IEnumerator enableInit() {
+        // Waits one frame before reading unlock state, so the checks run after this enable pass.
+        yield return null;
+
+        int charMode = (int)CharMode.CHAR_GANG;   // 갱 바보
+
+        _Check(charMode);
+
+        if (button == null) {
+            button = GetComponent<UIButton>();
+        }
+
+        // 백그라운드 조정
+        if (gBackGound.activeSelf.Equals(true) && DataManager.Instance.GetSkinUnlock(charMode) >= 1) {
+            Alpha.enabled = true;
+            BackGround.color = new Color(1f, 1f, 1f, 0);
+            gBackGound.SetActive(false);
+            // Points the button's hover and press tint at a fresh empty object, so it no longer
+            // changes the now-transparent background.
+            button.tweenTarget = new GameObject();
+            Debug.Log("갱 잠금");
+        }
+    }
+
+    void _Check(int charMode) {
+        // 이미 언락된 바보면 플러스 이미지 표시
+        if (DataManager.Instance.GetSkinUnlock(charMode) >= 1) {
+
+            if (PlusImage.activeSelf.Equals(false)) {
+                PlusImage.SetActive(true);
+            }
+        }
+    }
+
+    void OnClick() {
+        SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
+        int charMode = (int)CharMode.CHAR_GANG;   // 갱 바보
+
+        int fixedPrice = 0; // 고정된 가격을 담은 변수
+        int costRuby = 0; // 비용을 낸 후 필요한 잔액
+
+        // The price is looked up only while the unlock count is below 5; otherwise fixedPrice
+        // stays 0.
+        if (DataManager.Instance.GetSkinUnlock(charMode) < 5) {
+            fixedPrice = GameManager.Instance.CharUnLockPrices(charMode, DataManager.Instance.GetSkinUnlock(charMode));
+        }
+        // This is the shortfall. A price of 300 with 120 held gives 180, shown as still needed;
+        // with 500 held it gives -200, which counts as enough.
+        costRuby = fixedPrice - DataManager.Instance.haveRuby.Value;
+
+        // 선택된 바보로 교체
+        if (DataManager.Instance.GetSkinUnlock(charMode) >= 1) {
+            if (DataManager.Instance.curCharMode.Value != charMode) {
+                gameObject.GetComponent<UIToggle>().value = true;
+                DataManager.Instance.curCharMode.Value = charMode;
+
+                // 사용하고 있더라면(활성화되어 있으면) 파괴해서 바보가 바뀌게끔. 여기서 바보가 바뀌기 때문에 선택하면 여러번 바꿔야 되는 버그를 바꿀 수 있다
+                Destroy(BabaManager.Instance.m_baba);
+            }
+        }
+
+        // Ap가 충분할 경우
+        else if (DataManager.Instance.GetSkinUnlock(charMode) == 0 && costRuby <= 0) {
+            UIController.Instance.m_popup = NGUITools.AddChild(m_popupPos, Resources.Load("NGUI UI/Prefeb/UI Popup Ok Cancel") as GameObject);
+            UIController.Instance.m_popup.GetComponent<UIPopup>().titleLabelKey.key = "GangBABABuyTitle";
+            UIController.Instance.m_popup.GetComponent<UIPopup>().explanationLabel.text = Localization.instance.Get("GangBABABuyExplan") + Localization.instance.Get("BuyCost") + " " + fixedPrice;
+            UIController.Instance.m_popup.GetComponent<UIPopup>().submitLabelKey.key = "Buy";
+            UIController.Instance.m_popup.GetComponent<UIPopup>().cancelLabelKey.key = "Cancel";
+            UIController.Instance.m_popup.GetComponent<UIPopup>().SetClickDelegate(UpgradeClickDelegate);
+        }
+            // Ap가 부족할 경우 Ap 받기 팝업
+        else {
+            UIController.Instance.m_popup = NGUITools.AddChild(m_popupPos, Resources.Load("NGUI UI/Prefeb/UI Popup Ok Cancel") as GameObject);
+            UIController.Instance.m_popup.GetComponent<UIPopup>().titleLabelKey.key = "GangBABABuyTitle";
+            UIController.Instance.m_popup.GetComponent<UIPopup>().explanationLabel.text = Localization.instance.Get("GangBABABuyExplan") + Localization.instance.Get("BuyCost") + " " + fixedPrice + Localization.instance.Get("NeedCost") + " " + costRuby;
+            UIController.Instance.m_popup.GetComponent<UIPopup>().submitLabelKey.key = "GetAP";
+            UIController.Instance.m_popup.GetComponent<UIPopup>().cancelLabelKey.key = "Cancel";
+            UIController.Instance.m_popup.GetComponent<UIPopup>().SetClickDelegate(GetPAClickDelegate);
+        }
+
+    }
+
+    void OkClickDelegate(UIPopupState state) {
+        SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
+    }
+
+    // 바보 업그레이드(언락)
+    void UpgradeClickDelegate(UIPopupState state) {
+        SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
+        if (state == UIPopupState.Submit) {
+            int charMode = (int)CharMode.CHAR_GANG;
+            // The price is read before SetSkinUnlock changes the count. Swapping these two lines
+            // would charge the next tier's price.
+            DataManager.Instance.haveRuby.Value -= GameManager.Instance.CharUnLockPrices(charMode, DataManager.Instance.GetSkinUnlock(charMode));
+            DataManager.Instance.SetSkinUnlock(charMode, 1);
+
+            // 해금했으면 UI 상태 저장
+            GameObject.Find("Skin Panel").GetComponent<UISkin>().SaveSkinUnlockState();
+
+            // 선택된 바보로 교체
+            gameObject.GetComponent<UIToggle>().value = true;
+            DataManager.Instance.curCharMode.Value = charMode;
+
+            // 백그라운드 조정
+            Alpha.PlayForward();
+            button.tweenTarget = new GameObject();
+
+            // 체크박스 조정
+            _Check(charMode);
+
+            // 사용하고 있더라면(활성화되어 있으면) 파괴해서 바보가 바뀌게끔. 여기서 바보가 바뀌기 때문에 선택하면 여러번 바꿔야 되는 버그를 바꿀 수 있다
+            Destroy(BabaManager.Instance.m_baba);
+        }
+    }
+
+    void GetPAClickDelegate(UIPopupState state) {
+        SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
+        if (state == UIPopupState.Submit) {
+            // Switches to the currency tab by selecting the toggle named "AP Tap".
+            GameObject.Find("AP Tap").GetComponent<UIToggle>().value = true;
+        }
+    }
+}
