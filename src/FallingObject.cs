@@ -496,9 +496,9 @@ public class FallingObject : MonoBehaviour
             m_particle.GetComponent<ParticleEmitter>().emit = false;
         }
 
-        // Order matters here: state None reloads a throw, and no lives left ends the round. With
+        // Order matters here: the menu state reloads a throw, and no lives left ends the round. With
         // at least 3 hits, the perfect-hit count picks a bonus throw; 3 or more gives Ray.
-        if (gameManager.m_gameState == GameManager.EGameState.None)
+        if (gameManager.m_gameState == GameManager.EGameState.MainMenu)
         {
             FallingObjectManager.Instance.SendMessage("CreateMeteo");
         }

@@ -45,6 +45,12 @@ public class Item : MonoBehaviour
         }
     }
 
+    // A tap on a dropped item catches it
+    void OnClick()
+    {
+        if (m_isLive) Catch();
+    }
+
     public void Catch()
     {
         // Marks the item as no longer live right away, before the 0.3 s delay below.

@@ -160,11 +160,11 @@ public class UIAcheive : MonoBehaviour {
 
 
     /// <summary>
-    /// Callback passed to ShowRewardAd. Its body is empty, so the ad result changes nothing here.
+    /// Callback passed to ShowRewardAd. A watched ad (SUBMIT) pays 2000 rubies.
     /// </summary>
     void ReWard(UIPopupState state)
     {
-        
+        if (state == UIPopupState.SUBMIT) DataManager.Instance.haveRuby.Value += 2000;
     }
 
     /// <summary>
@@ -210,8 +210,8 @@ public class UIAcheive : MonoBehaviour {
             if (AdsManager.instance.IsLoadedRewardVideo() == true)
             {
                 // The ad is started and the claim is recorded right away in this call, without
-                // waiting for the ad to finish. ReWard receives the ad result and does nothing
-                // with it. No rubies are added on this path in the code shown here.
+                // waiting for the ad to finish. ReWard receives the ad result and pays 2000
+                // rubies when the ad was watched.
                 AdsManager.instance.ShowRewardAd(ReWard, true);
                 acheiveManager.OnAcheive = false;
 

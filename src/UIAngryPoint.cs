@@ -75,6 +75,7 @@ public class UIAngryPoint : MonoBehaviour
     #region ReWard Click
     void ReWard(UIPopupState popupState)
     {
+        if (popupState == UIPopupState.SUBMIT) DataManager.Instance.haveRuby.Value += 2000;
     }
 
     void ShowReWard(UIPopupState state)

@@ -162,6 +162,7 @@ public class UIGameOver : MonoBehaviour
 
     void ContinueClick()
     {
+        WWWRankManager.Instance.UpdateScoreWrap(PlayerPrefs.GetString("id"), DataManager.Instance._weeklyHighSumDistance.Value, DataManager.Instance._weeklyHighDistance.Value, CompleteRegisterScore);
     }
 
     void ReadyClick()
@@ -203,8 +204,9 @@ public class UIGameOver : MonoBehaviour
 
     void RankClick()
     {
-            // Only sets the target. Nothing switches until SwitchRankScene runs from another path.
+            // Posts the weekly bests; CompleteRegisterScore then switches to the target.
             nextUIScene = UIController.EUIScene.Rank;
+            ContinueClick();
     }
     void CompleteRegisterScore(bool state)
     {

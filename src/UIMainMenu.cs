@@ -602,8 +602,8 @@ public class UIMainMenu : MonoBehaviour {
         if (AdsManager.instance.CanShowRewardVideo())
         {
             SoundManager.Instance.PlayEffect( SoundManager.EEffect.UIClick );
-            // Only shown when the manager allows it; the ReWard callback is empty, so nothing is
-            // granted here.
+            // Only shown when the manager allows it; the ReWard callback pays 2000 rubies once
+            // the ad was watched.
             AdsManager.instance.ShowRewardAd(ReWard, false);
         }
     }
@@ -700,6 +700,7 @@ public class UIMainMenu : MonoBehaviour {
     // 영상 광고를 보고 나서 할 일들 구현
     void ReWard(UIPopupState uIPopupState)
     {
+        if (uIPopupState == UIPopupState.SUBMIT) DataManager.Instance.haveRuby.Value += 2000;
     }
 
     // 업적

@@ -12,7 +12,8 @@ public enum UIPopupState
 {
     SUBMIT,
     CANCEL,
-    DOUBLE
+    DOUBLE,
+    Submit = SUBMIT, UIPopupStateSubmit = SUBMIT, OK = SUBMIT
 }
 
 

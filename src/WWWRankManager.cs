@@ -208,14 +208,12 @@ public class WWWRankManager : MonoBehaviour
             
             if (_responseData[0]["contains"].AsBool)
             {
-                RegisterWrap(PlayerPrefs.GetString("id"), name, DataManager.Instance._weeklyHighSumDistance.Value, DataManager.Instance._weeklyHighDistance.Value);
-
                 _www.Dispose();
                 _www = null;
 
                 _wwwLoading.SetActive(false);
 
-                complete.Invoke(true);
+                RegisterWrap(PlayerPrefs.GetString("id"), name, DataManager.Instance._weeklyHighSumDistance.Value, DataManager.Instance._weeklyHighDistance.Value, complete);
             }
             else
             {
