@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The start: builds the scene, then reads typed commands one a line (wait S, tap, click NAME,
-/// type NAME TEXT, back, show, quit) until quit, Application.Quit or the end of input. The game
+/// type NAME TEXT, drag NAME DY, back, show, quit) until quit, Application.Quit or the end of input. The game
 /// only advances inside a command.
 /// </summary>
 public static class Program
@@ -62,11 +62,14 @@ public static class Program
             case "type":
                 TypeText(rest);
                 break;
+            case "drag":
+                Drag(rest);
+                break;
             case "show":
                 Show();
                 break;
             default:
-                Console.WriteLine("unknown command " + command + " (wait S, tap, click NAME, type NAME TEXT, back, show, quit)");
+                Console.WriteLine("unknown command " + command + " (wait S, tap, click NAME, type NAME TEXT, drag NAME DY, back, show, quit)");
                 break;
         }
     }
@@ -104,6 +107,32 @@ public static class Program
             return;
         }
         input.value = text;
+    }
+
+    // NAME DY: a finger drag of DY pixels (up > 0) on NAME or its contents: as NGUI's drag, it scrolls
+    // the enclosing draggable panel unless that panel is disabled, holds for a frame, and on release the
+    // panel springs back inside its clip area.
+    static void Drag(string rest)
+    {
+        int space = rest.LastIndexOf(' ');
+        float dy;
+        GameObject go = space < 0 ? null : GameObject.Find(Unquote(rest.Substring(0, space).Trim()));
+        if (go == null || !float.TryParse(rest.Substring(space + 1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dy))
+        {
+            Console.WriteLine("drag needs an active object and pixels");
+            return;
+        }
+        Transform t = go.transform;
+        while (t != null && t.GetComponent<UIDraggablePanel>() == null) t = t.parent;
+        if (t == null)
+        {
+            Console.WriteLine("no draggable panel holds " + go.name);
+            return;
+        }
+        UIDraggablePanel panel = t.GetComponent<UIDraggablePanel>();
+        if (panel.enabled) t.GetComponent<UIPanel>().MoveBy(new Vector3(0f, dy, 0f));
+        Engine.Frame();
+        if (panel != null && panel.enabled) panel.RestrictWithinBounds(false);
     }
 
     static void Show()

@@ -65,7 +65,7 @@ public class RankPanelManager : MonoBehaviour {
             _uiRankPanelManager._curIdx -= _uiRankPanelManager._maxListLength;
             transform.parent.GetComponent<UIRankPanelManager>().ReGetRankTable();
             _isResetRank = true;
-        } else if (offset.y < -_limitOverScroll && _isResetRank == false && _uiRankPanelManager._totalUserCount >= _uiRankPanelManager._curIdx + _uiRankPanelManager._maxListLength) {
+        } else if (offset.y < -_limitOverScroll && _isResetRank == false && _uiRankPanelManager._totalUserCount > _uiRankPanelManager._curIdx + _uiRankPanelManager._maxListLength) {
             _uiRankPanelManager._curIdx += _uiRankPanelManager._maxListLength;
             transform.parent.GetComponent<UIRankPanelManager>().ReGetRankTable();
             _isResetRank = true;

@@ -9,9 +9,6 @@ public class UIGame : MonoBehaviour
     private static UIGame _instance;
     public static UIGame Instance { get { return _instance; } }
 
-    // Speed while fast-forward is on, as the restore sites in GameManager, FallingObject and Mammoth use
-    private const float FastForwardScale = 2.0f;
-
     public GameObject m_focusEffect;
     public GameObject m_pausePanel;
 
@@ -79,7 +76,7 @@ public class UIGame : MonoBehaviour
             return;
 
         GameManager.Instance.m_isFastForward = !GameManager.Instance.m_isFastForward;
-        Time.timeScale = GameManager.Instance.m_isFastForward ? FastForwardScale : 1.0f;
+        Time.timeScale = GameManager.Instance.m_isFastForward ? GameManager.Instance.fastForward : 1.0f;
         Time.fixedDeltaTime = 0.02f * Time.timeScale;
     }
 }

@@ -35,7 +35,7 @@ public class UIPanel : MonoBehaviour
     }
 }
 
-/// <summary>The scroll view of a UIPanel on the same object: the bounds of its content and a reset to where it began.</summary>
+/// <summary>The scroll view of a UIPanel on the same object: the bounds of its content, keeping it inside, and a reset to where it began.</summary>
 public class UIDraggablePanel : MonoBehaviour
 {
     Vector3 mStartPosition;
@@ -68,6 +68,19 @@ public class UIDraggablePanel : MonoBehaviour
             }
             return new Bounds(new Vector3((minX + maxX) * 0.5f, (minY + maxY) * 0.5f, 0f), new Vector3(maxX - minX, maxY - minY, 0f));
         }
+    }
+
+    /// <summary>Moves the content back inside the clip area, at once or springing there (as when a drag is released).</summary>
+    public bool RestrictWithinBounds(bool instant)
+    {
+        UIPanel panel = GetComponent<UIPanel>();
+        Bounds b = bounds;
+        Vector3 constraint = panel.CalculateConstrainOffset(b.min, b.max);
+        if (constraint.x * constraint.x + constraint.y * constraint.y < 0.0001f) return false;
+        Vector3 p = transform.localPosition;
+        if (instant) panel.MoveBy(constraint);
+        else SpringPanel.Begin(gameObject, new Vector3(p.x + constraint.x, p.y + constraint.y, p.z), 13f);
+        return true;
     }
 
     /// <summary>Scrolls back to the position the panel had when it was created.</summary>

@@ -282,7 +282,8 @@ namespace UnityEngine
             MethodInfo m = FindMethod(mb.GetType(), name, value != null);
             if (m == null) return false;
             object r = Invoke(mb, m, value);
-            if (r is IEnumerator e) StartCoroutine(mb, e, null);
+            // Started under the method's name, as StartCoroutine(string) does, so StopCoroutine(name) ends it.
+            if (r is IEnumerator e) StartCoroutine(mb, e, name);
             return true;
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW and WWWForm: a real HTTP POST of the form through one HttpClient (default proxy, so http_proxy is honoured).
+// Stand-in for Unity's WWW and WWWForm: a real HTTP POST of the form, each through its own HttpClient (HttpClient.DefaultProxy, so http_proxy is honoured).
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public class WWW : IDisposable
     {
-        static readonly HttpClient s_client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task m_task;
         string m_text = "", m_error;
 
@@ -16,9 +15,11 @@ namespace UnityEngine
 
         async Task Run(string url, WWWForm form)
         {
+            // A client per request reads HttpClient.DefaultProxy as it stands now (from http_proxy unless set).
             try
             {
-                using (HttpResponseMessage r = await s_client.PostAsync(url, new FormUrlEncodedContent(form.m_fields)).ConfigureAwait(false))
+                using (HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) })
+                using (HttpResponseMessage r = await client.PostAsync(url, new FormUrlEncodedContent(form.m_fields)).ConfigureAwait(false))
                 {
                     string body = await r.Content.ReadAsStringAsync().ConfigureAwait(false);
                     if (r.IsSuccessStatusCode) m_text = body;
