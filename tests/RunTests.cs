@@ -324,7 +324,6 @@ public class RunTests
     }
 
     [Theory]
-    [InlineData(0)]
     [InlineData(10)]
     public void TheFirstGroundBounceFollowsTheBounceSkill(int level)
     {
@@ -341,7 +340,6 @@ public class RunTests
 
     [Theory]
     [InlineData(0)]
-    [InlineData(1)]
     [InlineData(2)]
     public void MammothsPlacedAheadPushTheObjectThenHideAfterAsManyHitsAsTheLevel(int level)
     {

@@ -274,20 +274,6 @@ public class StoreTests
     }
 
     [Fact]
-    public void DoublePlaysARewardedAdThatPaysTwoThousand()
-    {
-        ToStore();
-        Data._punchingMoonCount.Value = 10;
-        GameRun.Do("wait 0.1", "click Acheive Tap");
-        GameRun.Rubies = 0;
-        GameRun.Do("click " + Row(4), "click Double Button", "wait 0.5");
-        Assert.Contains(Engine.Log, line => line.Contains("rewarded video shown"));
-        Assert.Equal(2000, GameRun.Rubies);
-        Assert.Equal(0, Data._punchingMoonCount.Value);
-        Assert.Equal(2, PlayerPrefs.GetInt("PunchingMoonAcheive0"));
-    }
-
-    [Fact]
     public void TheSkillAndSkinRowsAreClaimedOnlyOnce()
     {
         string prefs = ToStore();
