@@ -15,7 +15,6 @@ namespace UnityEngine
         [NonSerialized] string m_name = "";
 
         public virtual string name { get { return m_name; } set { m_name = value ?? ""; } }
-        public int GetInstanceID() { return m_id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && m_destroyed; }
         public override int GetHashCode() { return m_id; }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's PlayerPrefs: ints, floats and strings kept in one JSON file (PlayerPrefs.FilePath), written on every change.
+// Stand-in for Unity's PlayerPrefs: ints and strings kept in one JSON file (PlayerPrefs.FilePath), written on every change.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +11,6 @@ namespace UnityEngine
         internal class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
             public string device { get; set; }
         }
@@ -44,37 +43,22 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Data.ints.TryGetValue(key, out int v) ? v : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return Data.floats.TryGetValue(key, out float v) ? v : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Data.strings.TryGetValue(key, out string v) ? v : defaultValue; }
 
         public static void SetInt(string key, int value) { Set(Data.ints, key, value); }
-        public static void SetFloat(string key, float value) { Set(Data.floats, key, value); }
         public static void SetString(string key, string value) { Set(Data.strings, key, value ?? ""); }
         // The file is written when a value changes.
         static void Set<T>(Dictionary<string, T> into, string key, T value)
         {
             if (into.TryGetValue(key, out T old) && Equals(old, value)) return;
-            DeleteKey(key, false);
+            Store d = Data;
+            d.ints.Remove(key); d.strings.Remove(key);
             into[key] = value;
             Save();
         }
 
-        public static bool HasKey(string key) { Store d = Data; return d.ints.ContainsKey(key) || d.floats.ContainsKey(key) || d.strings.ContainsKey(key); }
-        public static void DeleteKey(string key) { DeleteKey(key, true); }
-        static void DeleteKey(string key, bool save)
-        {
-            Store d = Data;
-            d.ints.Remove(key); d.floats.Remove(key); d.strings.Remove(key);
-            if (save) Save();
-        }
-        public static void DeleteAll()
-        {
-            Store d = Data;
-            d.ints.Clear(); d.floats.Clear(); d.strings.Clear();
-            Save();
-        }
+        public static bool HasKey(string key) { Store d = Data; return d.ints.ContainsKey(key) || d.strings.ContainsKey(key); }
 
         internal static string DeviceId()
         {
