@@ -44,6 +44,9 @@ public class UIGame : MonoBehaviour
     void Update()
     {
         GameManager gameManager = GameManager.Instance;
+        // Fast-forward lasts for the flight it was pressed in: the throw's end clears it.
+        if (PunchManager.Instance.m_collisionState == PunchManager.ECollisionState.eNone)
+            gameManager.m_isFastForward = false;
 
         m_lifeLabel.text = gameManager.lifeCount.GetDisplayValue.ToString();
         m_distanceLabel.text = string.Format("{0:#,0} m", gameManager.distance.GetDisplayValue);

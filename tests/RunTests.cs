@@ -97,6 +97,23 @@ public class RunTests
     }
 
     [Fact]
+    public void FastForwardLastsForTheFlightItWasPressedInAndTheNextThrowsFirstPressSpeedsItUp()
+    {
+        EnterRun();
+        for (int throwNo = 0; throwNo < 2; throwNo++)
+        {
+            SwingAt(3.5f);
+            Assert.True(Until(() => Collision == PunchManager.ECollisionState.eFly, 1f));
+            GameRun.Do("wait 0.3", "click Fast Forward Button");
+            Assert.Equal(Game.fastForward, Time.timeScale);
+            UntilThrowEnds();
+            GameRun.Do("wait 0.1");
+            Assert.False(Game.m_isFastForward);
+            Assert.Equal(1f, Time.timeScale);
+        }
+    }
+
+    [Fact]
     public void WithoutTapsEachObjectComesTwoSecondsAfterTheLastCostsALifeAndTheRunEndsWithZero()
     {
         EnterRun();
