@@ -678,26 +678,23 @@ public class AcheiveManager : MonoBehaviour
             else if (_acheivetList[i].attribute == _acheiveNames[16])
             {
                 // 스킬 레벨이 5 이면서 5를 미달성했더라면 
-                if (DataManager.Instance.powerSkillLevel.Value <= _acheivetList[i].amount)
+                if (DataManager.Instance.powerSkillLevel.Value <= _acheivetList[i].amount || PlayerPrefs.GetInt(_acheivetList[i].name) == 0)
                 {
-                    // The nested checks bring curAmount down toward the lowest of the four skill
-                    // levels, stopping at the first level that is higher than the running value;
-                    // for example power 5, bounce 3, ruby 4, mammoth 1 gives 3.
+                    // The checks bring curAmount down to the lowest of the four skill levels; for
+                    // example power 5, bounce 6, ruby 4, mammoth 1 gives 1.
                     _acheivetList[i].curAmount = DataManager.Instance.powerSkillLevel.Value;
 
                     if (_acheivetList[i].curAmount >= DataManager.Instance.bounceSkillLevel.Value)
                     {
                         _acheivetList[i].curAmount = DataManager.Instance.bounceSkillLevel.Value;
-
-                        if (_acheivetList[i].curAmount >= DataManager.Instance.moreRubySkillLevel.Value)
-                        {
-                            _acheivetList[i].curAmount = DataManager.Instance.moreRubySkillLevel.Value;
-
-                            if (_acheivetList[i].curAmount >= DataManager.Instance.mammothSkillLevel.Value)
-                            {
-                                _acheivetList[i].curAmount = DataManager.Instance.mammothSkillLevel.Value;
-                            }
-                        }
+                    }
+                    if (_acheivetList[i].curAmount >= DataManager.Instance.moreRubySkillLevel.Value)
+                    {
+                        _acheivetList[i].curAmount = DataManager.Instance.moreRubySkillLevel.Value;
+                    }
+                    if (_acheivetList[i].curAmount >= DataManager.Instance.mammothSkillLevel.Value)
+                    {
+                        _acheivetList[i].curAmount = DataManager.Instance.mammothSkillLevel.Value;
                     }
 
                     // 업적 달성 처리를 함
@@ -720,8 +717,8 @@ public class AcheiveManager : MonoBehaviour
                 // 스킬 레벨이 5 보다 크다면
                 else
                 {
-                    // When the power level is past the target, the saved state is neither set nor
-                    // read here.
+                    // Reached only once the achievement is saved and the power level is past the
+                    // target.
                     _acheivetList[i].curAmount = _acheivetList[i].amount;
                 }
 
@@ -730,7 +727,7 @@ public class AcheiveManager : MonoBehaviour
             else if (_acheivetList[i].attribute == _acheiveNames[17])
             {
                 // 스킬 레벨이 10 이면서 10를 미달성했더라면 
-                if (DataManager.Instance.powerSkillLevel.Value <= _acheivetList[i].amount)
+                if (DataManager.Instance.powerSkillLevel.Value <= _acheivetList[i].amount || PlayerPrefs.GetInt(_acheivetList[i].name) == 0)
                 {
                     _acheivetList[i].curAmount = DataManager.Instance.powerSkillLevel.Value;
 
@@ -744,14 +741,14 @@ public class AcheiveManager : MonoBehaviour
                             _acheivetList[i].curAmount = DataManager.Instance.moreRubySkillLevel.Value;
                             if (_acheivetList[i].curAmount >= DataManager.Instance.mammothSkillLevel.Value)
                             {
-                                // Once the running value has passed the ruby level check, a value
-                                // above 5 is replaced by the ruby level and a value of 5 or less
-                                // by the mammoth level.
-                                if (_acheivetList[i].curAmount > 5)
+                                // The mammoth skill tops out at mammothMaxLevel (5): at that level
+                                // a value above 5 keeps the ruby level, else the mammoth level
+                                // replaces it.
+                                if (_acheivetList[i].curAmount > 5 && DataManager.Instance.mammothSkillLevel.Value >= GameManager.Instance.mammothMaxLevel)
                                 {
                                     _acheivetList[i].curAmount = DataManager.Instance.moreRubySkillLevel.Value;
                                 }
-                                else if (_acheivetList[i].curAmount <= 5)
+                                else
                                 {
                                     _acheivetList[i].curAmount = DataManager.Instance.mammothSkillLevel.Value;
                                 }

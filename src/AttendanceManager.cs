@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Plain lazy singleton holding one week of check-in progress, mirrored to DataManager after each
@@ -44,14 +45,14 @@ public class AttendanceManager {
             m_attendanceData.lastAttendance_dateTime = new DateTime (DateTime.Now.Year, 1, 1);
 
             DataManager.Instance._attendanceDay.Value = m_attendanceData.attendanceDay;
-            DataManager.Instance._lastAttendance_dateTime.sValue = m_attendanceData.lastAttendance_dateTime.ToString ();
+            DataManager.Instance._lastAttendance_dateTime.sValue = m_attendanceData.lastAttendance_dateTime.ToString (CultureInfo.InvariantCulture);
 
         } else {
             // 저장 정보 불러오기
             m_attendanceData.attendanceDay = DataManager.Instance._attendanceDay.Value;
-            // The date is saved with ToString and read back with Convert.ToDateTime, both
-            // culture-dependent, so both must run under the same culture.
-            m_attendanceData.lastAttendance_dateTime = (Convert.ToDateTime (DataManager.Instance._lastAttendance_dateTime.sValue));
+            // The date is saved and read back in the invariant culture, so a change of the
+            // device's language or region keeps it readable.
+            m_attendanceData.lastAttendance_dateTime = (Convert.ToDateTime (DataManager.Instance._lastAttendance_dateTime.sValue, CultureInfo.InvariantCulture));
 
         }
 
@@ -106,7 +107,7 @@ public class AttendanceManager {
         // Reloads the saved state before overwriting, so anything stored elsewhere since Init is
         // read fresh.
         m_attendanceData.attendanceDay = DataManager.Instance._attendanceDay.Value;
-        m_attendanceData.lastAttendance_dateTime = (Convert.ToDateTime (DataManager.Instance._lastAttendance_dateTime.sValue));
+        m_attendanceData.lastAttendance_dateTime = (Convert.ToDateTime (DataManager.Instance._lastAttendance_dateTime.sValue, CultureInfo.InvariantCulture));
 
         // set attendance day
         m_attendanceData.attendanceDay = day;
@@ -116,6 +117,6 @@ public class AttendanceManager {
 
         //save
         DataManager.Instance._attendanceDay.Value = m_attendanceData.attendanceDay;
-        DataManager.Instance._lastAttendance_dateTime.sValue = m_attendanceData.lastAttendance_dateTime.ToString();
+        DataManager.Instance._lastAttendance_dateTime.sValue = m_attendanceData.lastAttendance_dateTime.ToString(CultureInfo.InvariantCulture);
     }
 }

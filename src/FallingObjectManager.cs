@@ -665,5 +665,6 @@ class FallingObjectManager
 
         m_BGaurora1Sprite.m_offset = 0;
         m_BGaurora2Sprite.m_offset = 0;
+        m_BGaurora3Sprite.m_offset = 0;
     }
 }

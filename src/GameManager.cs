@@ -647,8 +647,7 @@ public class GameManager : MonoBehaviour
             m_dataManager.haveRuby.Value -= aBouncyPrices[bouncyLevel];
             m_dataManager.bounceSkillLevel.Value += 1;
 
-            // Computed from the level read before the increment.
-            m_bouncyVal = InitBouncy + bouncyLevel * IncreseBouncy;
+            m_bouncyVal = InitBouncy + m_dataManager.bounceSkillLevel.Value * IncreseBouncy;
         }
     }
 
@@ -660,8 +659,7 @@ public class GameManager : MonoBehaviour
 
         m_dataManager.haveRuby.Value += aBouncyPrices[bouncyLevel - 1];
         m_dataManager.bounceSkillLevel.Value -= 1;
-        // Computed from the level read before the decrement.
-        m_bouncyVal = InitBouncy + bouncyLevel * IncreseBouncy;
+        m_bouncyVal = InitBouncy + m_dataManager.bounceSkillLevel.Value * IncreseBouncy;
     }
 
     public void APGetLevelUp()

@@ -97,11 +97,15 @@ public class UIAcheive : MonoBehaviour {
     public void Initalize()
     {
 
-        // Only the exact string "English" lowers the row font size to 28. Any other language keeps
-        // the current value, which starts at 32.
+        // Only the exact string "English" lowers the row font size to 28. Any other language uses
+        // 32.
         if (CompareLanguage(Localization.instance.currentLanguage, ("English")) == true)
         {
             FontSize = 28;
+        }
+        else
+        {
+            FontSize = 32;
         }
         
         if (acheiveManager == null)

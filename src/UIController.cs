@@ -186,7 +186,7 @@ public class UIController : MonoBehaviour
         // Kept in m_popup so that the back-key handlers can close it.
         m_popup = NGUITools.AddChild(GameObject.Find("Popup Pos"), Resources.Load("NGUI UI/Prefeb/UI Popup Ok") as GameObject);
         m_popup.GetComponent<UIPopup>().titleLabelKey.key = " ";
-        m_popup.GetComponent<UIPopup>().explanationLabelKey.key = "CompletePayment";
+        m_popup.GetComponent<UIPopup>().explanationLabelKey.key = aKey;
         m_popup.GetComponent<UIPopup>().submitLabelKey.key = "Ok";
         m_popup.GetComponent<UIPopup>().SetClickDelegate(ClickDelegate);
     }

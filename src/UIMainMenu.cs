@@ -33,6 +33,8 @@ public class UIMainMenu : MonoBehaviour {
   public GameObject m_pigmentCompany;
 
   public UIToggle m_soundButton2;
+  // The option popup's Ads button, kept because Week and CREDIT overwrite m_popup while it is open.
+  GameObject m_optionAds;
     TweenAlpha Alpha;
     TweenAlpha Alpha2;
 
@@ -270,7 +272,8 @@ public class UIMainMenu : MonoBehaviour {
         {
             AdsManager.instance.RequestRewardVideo();
         }
-        InputAdsId.instance.InputAdsButton(UIController.Instance.m_popup.transform.Find("Ads").gameObject);
+        m_optionAds = UIController.Instance.m_popup.transform.Find("Ads").gameObject;
+        InputAdsId.instance.InputAdsButton(m_optionAds);
         InputAdsId.instance.OnCoolTime();
         // Listeners are added to the freshly created prefab, so each open registers them exactly
         // once.
@@ -590,7 +593,7 @@ public class UIMainMenu : MonoBehaviour {
     {
         // Runs when the option popup closes and unregisters the popup's Ads button before the
         // popup is destroyed.
-        InputAdsId.instance.DeleteAdsButton(UIController.Instance.m_popup.transform.Find("Ads").gameObject);
+        InputAdsId.instance.DeleteAdsButton(m_optionAds);
     }
 
     void dummyDelegate1(UIPopupState state)

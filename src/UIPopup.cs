@@ -41,6 +41,7 @@ public class UIPopup : MonoBehaviour
     public UILabel cancelLabel;
 
     ClickDelegate _popupDelegate;
+    bool _isAnswered;
 
     private void Awake()
     {
@@ -82,9 +83,10 @@ public class UIPopup : MonoBehaviour
     {
         AdsManager.instance.HideBanner();
 
-        submitButton.onClick = null;
-        // cancelButton is unhooked only when enableCancel is set.
-        if(enableCancel)
+        if (submitButton)
+            submitButton.onClick = null;
+        // cancelButton is unhooked only when enableCancel is set and it is assigned.
+        if(enableCancel && cancelButton)
             cancelButton.onClick = null;
         submitButton = null;
         cancelButton = null;
@@ -150,6 +152,10 @@ public class UIPopup : MonoBehaviour
     }
     void callDelegte(UIPopupState state)
     {        
+        // A popup answers once: further clicks during its fade call nothing.
+        if (_isAnswered)
+            return;
+        _isAnswered = true;
         // Without a delegate the popup still closes, and only a warning is logged.
         if (_popupDelegate != null)
         {

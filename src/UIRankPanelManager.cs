@@ -432,6 +432,7 @@ public class UIRankPanelManager : MonoBehaviour {
             _curIdx = (_myRank - 1) / _maxListLength * _maxListLength;
             _wwwRankManager.GetRankListWrap(_rankMode, _curIdx, _maxListLength, new WWWRankManager.BoolDelegate(CompleteRankListSumDistance));
         } else {
+            ShowNoInternet(true);
         }
     }
 
@@ -472,6 +473,7 @@ public class UIRankPanelManager : MonoBehaviour {
 
             _wwwRankManager.GetWeeklyActivationCountSumDistanceWrap(new WWWRankManager.BoolDelegate(CompleteGetWeeklyActivationCountSumDistance));
         } else {
+            ShowNoInternet(true);
         }
     }
 
@@ -501,6 +503,7 @@ public class UIRankPanelManager : MonoBehaviour {
             _nameInputObject.SetActive(false);
             WWWRankManager.Instance.GetMyRankWrap(_rankMode.ToString(), new WWWRankManager.BoolDelegate(CompleteGetMyRank));
         } else {
+            ShowNoInternet(true);
         }
     }
 

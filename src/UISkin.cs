@@ -286,8 +286,9 @@ public class UISkin : MonoBehaviour
 		m_charMode = a_charMode;
 		SoundManager.Instance.PlayEffect  (SoundManager.EEffect.UIClick);
 
-		// The price is read with no level check, so at max level it depends on what
-		// CharUnLockPrices returns for that level.
+		// A skin at its max level has no next price and nothing left to buy.
+		if(m_dataManager.GetSkinUnlock(m_charMode) >= _skinMaxLevel)
+			return;
 		int curPrice = GameManager.Instance.CharUnLockPrices (m_charMode, m_dataManager.GetSkinUnlock(m_charMode));
 		// Gems short of the price; zero or less means affordable.
 		int curAP = curPrice - DataManager.Instance.haveRuby.Value;

@@ -123,7 +123,7 @@ public class WWWRankManager : MonoBehaviour
 
                 _wwwLoading.SetActive(false);
 
-                complete.Invoke(false);
+                if (complete != null) complete.Invoke(false);
 
                 StopAllCoroutines();
                 break;
@@ -143,7 +143,7 @@ public class WWWRankManager : MonoBehaviour
 
             _wwwLoading.SetActive(false);
 
-            complete.Invoke(false);
+            if (complete != null) complete.Invoke(false);
         }
         else
         {
@@ -198,7 +198,7 @@ public class WWWRankManager : MonoBehaviour
 
             _wwwLoading.SetActive(false);
 
-            complete.Invoke(false);
+            if (complete != null) complete.Invoke(false);
         }
         else
         {
@@ -224,7 +224,7 @@ public class WWWRankManager : MonoBehaviour
 
                 _wwwLoading.SetActive(false);
 
-                failed.Invoke();
+                if (failed != null) failed.Invoke();
             }
         }
     }
@@ -252,7 +252,7 @@ public class WWWRankManager : MonoBehaviour
 
             _wwwLoading.SetActive(false);
 
-            complete.Invoke(false);
+            if (complete != null) complete.Invoke(false);
         }
         else
         {
@@ -265,7 +265,7 @@ public class WWWRankManager : MonoBehaviour
 
             _wwwLoading.SetActive(false);
 
-            complete.Invoke(true);
+            if (complete != null) complete.Invoke(true);
         }
     }
 
@@ -335,7 +335,7 @@ public class WWWRankManager : MonoBehaviour
 
                 _wwwLoading.SetActive(false);
 
-                complete.Invoke(false);
+                if (complete != null) complete.Invoke(false);
 
                 StopAllCoroutines();
                 break;
@@ -354,7 +354,7 @@ public class WWWRankManager : MonoBehaviour
 
             _wwwLoading.SetActive(false);
 
-            complete.Invoke(false);
+            if (complete != null) complete.Invoke(false);
         }
         else
         {
@@ -367,7 +367,7 @@ public class WWWRankManager : MonoBehaviour
 
             _wwwLoading.SetActive(false);
 
-            complete.Invoke(true);
+            if (complete != null) complete.Invoke(true);
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -30,13 +31,13 @@ public class MainMenuTests
 
     static bool WeekBadge { get { return GameObject.Find("Option Button/Week Badge") != null; } }
 
-    // Saves a check-in state as AttendanceManager keeps it (the date in DateTime.ToString()) and
+    // Saves a check-in state as AttendanceManager keeps it (the date in the invariant culture) and
     // restarts on the same prefs file.
     static void RestartWith(string prefs, int claimedDays, int oneWeeked, DateTime lastCheckIn)
     {
         Data._attendanceDay.Value = claimedDays;
         Data._oneWeeked.Value = oneWeeked;
-        Data._lastAttendance_dateTime.sValue = lastCheckIn.ToString();
+        Data._lastAttendance_dateTime.sValue = lastCheckIn.ToString(CultureInfo.InvariantCulture);
         GameRun.Start(prefs);
     }
 
@@ -85,6 +86,14 @@ public class MainMenuTests
         GameRun.Do("click Day1", "click Day2");
         Assert.Equal(1000, GameRun.Rubies);
         Assert.Equal(1, Data._attendanceDay.Value);
+
+        // After the device's region changes the saved date still reads as today.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { GameRun.Start(prefs); }
+        finally { CultureInfo.CurrentCulture = culture; }
+        Assert.True(UIController.Instance.m_popup == null);
+        Assert.False(WeekBadge);
     }
 
     [Fact]
@@ -105,7 +114,7 @@ public class MainMenuTests
             }
             GameRun.Do("click Day" + day);
             Assert.Equal(day, Data._attendanceDay.Value);
-            Assert.Equal(DateTime.Today.ToString(), Data._lastAttendance_dateTime.sValue);
+            Assert.Equal(DateTime.Today.ToString(CultureInfo.InvariantCulture), Data._lastAttendance_dateTime.sValue);
             Assert.Equal(after[day - 2, 0], GameRun.Rubies);
             Assert.Equal(after[day - 2, 1], Data.angryModeItemCount.Value);
             Assert.Equal(after[day - 2, 2], Data.mammothPowerUpItemCount.Value);
@@ -225,6 +234,9 @@ public class MainMenuTests
         GameRun.Do("click Credit Close", "wait 0.5", "click Week", "wait 0.5");
         Assert.Equal("UI Popup Week", UIController.Instance.m_popup.name);
         Assert.True(Claimable(1));
+        // The option popup under the week popup still closes cleanly.
+        GameRun.Do("click Week Close", "wait 0.5", "click Option Close", "wait 0.5");
+        Assert.DoesNotContain(Engine.Log, line => line.Contains("Exception"));
     }
 
     [Theory]

@@ -164,6 +164,32 @@ public class RankTests : IDisposable
         Assert.Empty(Engine.Log.FindAll(line => line.StartsWith("Error")));
     }
 
+    [Fact]
+    public void RequestsMadeWithoutCallbacksEndQuietlyWhetherTheyPassOrFail()
+    {
+        GameRun.Start();
+        WWWRankManager rank = WWWRankManager.Instance;
+        Engine.Log.Clear();
+        // A taken name, a score registered and updated; then the same and an id check, the stand-in stopped.
+        for (int pass = 0; pass < 2; pass++)
+        {
+            if (pass == 1)
+            {
+                m_server.Stop();
+                rank.ContainsIdWrap("p01");
+                GameRun.Do("wait 1");
+            }
+            rank.ContainsNameWrap("P02");
+            GameRun.Do("wait 1");
+            rank.RegisterScoreWrap("p60", "P60", 200, 100);
+            GameRun.Do("wait 1");
+            rank.UpdateScoreWrap("p60", 400, 200);
+            GameRun.Do("wait 1");
+            Assert.DoesNotContain(Engine.Log, line => line.Contains("Exception"));
+            Assert.Null(rank._www);
+        }
+    }
+
     [Theory]
     [InlineData("back", "MainMenu")]
     [InlineData("click Rank Ready Button", "Store")]

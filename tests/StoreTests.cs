@@ -174,7 +174,8 @@ public class StoreTests
         Assert.Contains("Submit Button/Label: Upgrade", shown);
         Assert.Contains("Cost: 1750", shown);
 
-        shown = GameRun.Do("click Submit Button", "wait 0.5", "show");
+        // A second click during the popup's fade answers nothing more.
+        shown = GameRun.Do("click Submit Button", "click Submit Button", "wait 0.5", "show");
         Assert.Equal(2, Data.GetSkinUnlock(1));
         Assert.Equal(250, GameRun.Rubies);
         Assert.Equal(1, Data.curCharMode.Value);
@@ -298,6 +299,22 @@ public class StoreTests
         GameRun.Do("click Acheive Tap", "click " + Row(16));
         Assert.False(PopupOpen);
         Assert.Equal(1000, GameRun.Rubies);
+    }
+
+    [Fact]
+    public void TheAllSkillsRowsWaitForEverySkillAndAPowerLevelPastTheTargetIsNoBar()
+    {
+        ToStore();
+        string[] fields = { "powerSkillLevel", "bounceSkillLevel", "moreRubySkillLevel", "mammothSkillLevel" };
+        // Power, bounce, ruby and mammoth levels in turn, and the two rows' saved states after them.
+        int[,] steps = { { 5, 6, 1, 1, 0, 0 }, { 6, 6, 5, 5, 1, 0 }, { 10, 10, 10, 3, 1, 0 }, { 11, 10, 10, 5, 1, 1 } };
+        for (int step = 0; step < steps.GetLength(0); step++)
+        {
+            for (int i = 0; i < fields.Length; i++) Saved(fields[i]).Value = steps[step, i];
+            GameRun.Do("wait 0.1");
+            Assert.Equal(steps[step, 4], PlayerPrefs.GetInt("LevelUpAllSkillAcheive10"));
+            Assert.Equal(steps[step, 5], PlayerPrefs.GetInt("LevelUpAllSkillAcheive21"));
+        }
     }
 
     // ---- stats and quests ----

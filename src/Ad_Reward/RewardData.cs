@@ -47,7 +47,7 @@ namespace Ad_Reward
             }
             else
             {
-                remainTimeUntilCanShow = (float)startTimespan.TotalSeconds;
+                remainTimeUntilCanShow = (float)-startTimespan.TotalSeconds;
 
             }
             TimeSpan _t = new TimeSpan(0, 0, (int)remainTimeUntilCanShow);
