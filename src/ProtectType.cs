@@ -9,8 +9,8 @@ using UnityEngine;
 
 public class ProtectType
 {
-    protected string pzqnruq;
-    protected string omiurq;
+    protected string cipherKey;
+    protected string encryptedValue;
 
     protected long do_not_hacking;
 
@@ -27,7 +27,7 @@ public class ProtectType
 
     /// <summary>
     /// Builds a 16-character key from letters and digits, then stores val both in plain form for
-    /// display and encrypted in omiurq.
+    /// display and encrypted in encryptedValue.
     /// </summary>
     public void Init(long val)
     {
@@ -37,7 +37,7 @@ public class ProtectType
         {
             // Appends to the existing key, so calling Init again on the same instance makes the
             // key longer.
-            pzqnruq += words[randomBytes[i] % 62];
+            cipherKey += words[randomBytes[i] % 62];
         }
 
         do_not_hacking = val;
@@ -48,13 +48,11 @@ public class ProtectType
         get
         {
             AESCipher aes = AESCipher.Instance;
-            aes.Init(pzqnruq, pzqnruq);
+            aes.Init(cipherKey, cipherKey);
 
-            string test = aes.Decrypt(omiurq);
-
-            // Every read decrypts omiurq with this instance's own key; GetDisplayValue returns the
-            // plain copy instead.
-            return Int64.Parse(test);
+            // Every read decrypts encryptedValue with this instance's own key; GetDisplayValue returns
+            // the plain copy instead.
+            return Int64.Parse(aes.Decrypt(encryptedValue));
         }
         set
         {
@@ -63,9 +61,9 @@ public class ProtectType
             string strValue = value.ToString();
 
             AESCipher aes = AESCipher.Instance;
-            aes.Init(pzqnruq, pzqnruq);
+            aes.Init(cipherKey, cipherKey);
 
-            omiurq = aes.Encrypt(strValue);
+            encryptedValue = aes.Encrypt(strValue);
         }
     }
 

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class ProtectTypeSave
 {
-    protected string pzqnruq;
+    protected string cipherKey;
 
     protected int do_not_hacking;
     protected float do_not_hacking_f;
@@ -22,7 +22,7 @@ public class ProtectTypeSave
     }
 
     /// <summary>
-    /// A type other than Float or String runs no Init at all, so pzqnruq stays unset; the key-only
+    /// A type other than Float or String runs no Init at all, so cipherKey stays unset; the key-only
     /// constructor always loads as int.
     /// </summary>
     public ProtectTypeSave(string key, ProtectTypeSaveType _type)
@@ -42,7 +42,7 @@ public class ProtectTypeSave
 
     public void Init()
     {
-        pzqnruq = DataManager.Instance.ProtectTypeSaveKey;
+        cipherKey = DataManager.Instance.ProtectTypeSaveKey;
 
         // A missing or empty entry is treated as a new value and written back as 0, so the int
         // getter can parse it afterwards.
@@ -53,16 +53,15 @@ public class ProtectTypeSave
         else
         {
             AESCipher aes = AESCipher.Instance;
-            aes.Init(pzqnruq, pzqnruq);
+            aes.Init(cipherKey, cipherKey);
 
-            var test = aes.Decrypt(PlayerPrefs.GetString(key));
-            Value = System.Int32.Parse(test);
+            Value = System.Int32.Parse(aes.Decrypt(PlayerPrefs.GetString(key)));
         }
     }
 
     public void Init_F()
     {
-        pzqnruq = DataManager.Instance.ProtectTypeSaveKey;
+        cipherKey = DataManager.Instance.ProtectTypeSaveKey;
 
         // A missing entry is initialised to 0 and saved, in the same way as Init.
         if (PlayerPrefs.GetString(key) == null || PlayerPrefs.GetString(key) == string.Empty)
@@ -72,16 +71,15 @@ public class ProtectTypeSave
         else
         {
             AESCipher aes = AESCipher.Instance;
-            aes.Init(pzqnruq, pzqnruq);
+            aes.Init(cipherKey, cipherKey);
 
-            var test = aes.Decrypt(PlayerPrefs.GetString(key));
-            fValue = float.Parse(test);
+            fValue = float.Parse(aes.Decrypt(PlayerPrefs.GetString(key)));
         }
     }
 
     public void Init_S()
     {
-        pzqnruq = DataManager.Instance.ProtectTypeSaveKey;
+        cipherKey = DataManager.Instance.ProtectTypeSaveKey;
 
         // A missing entry is saved as an encrypted empty string, so later reads decrypt instead of
         // finding nothing.
@@ -92,10 +90,9 @@ public class ProtectTypeSave
         else
         {
             AESCipher aes = AESCipher.Instance;
-            aes.Init(pzqnruq, pzqnruq);
+            aes.Init(cipherKey, cipherKey);
 
-            var test = aes.Decrypt(PlayerPrefs.GetString(key));
-            sValue = test;
+            sValue = aes.Decrypt(PlayerPrefs.GetString(key));
         }
     }
 
@@ -108,22 +105,21 @@ public class ProtectTypeSave
         get
         {
             AESCipher aes = AESCipher.Instance;
-            aes.Init(pzqnruq, pzqnruq);
+            aes.Init(cipherKey, cipherKey);
 
-            var test = aes.Decrypt(PlayerPrefs.GetString(key));
-            return System.Int32.Parse(test);
+            return System.Int32.Parse(aes.Decrypt(PlayerPrefs.GetString(key)));
         }
         set
         {
             do_not_hacking = value;
-            var sValue = value.ToString();
+            var strValue = value.ToString();
 
             AESCipher aes = AESCipher.Instance;
-            aes.Init(pzqnruq, pzqnruq);
+            aes.Init(cipherKey, cipherKey);
 
             // Each assignment writes to PlayerPrefs immediately, so this value is saved under key
             // every time it is set.
-            PlayerPrefs.SetString(key, aes.Encrypt(sValue));
+            PlayerPrefs.SetString(key, aes.Encrypt(strValue));
         }
     }
 
@@ -132,10 +128,9 @@ public class ProtectTypeSave
         get
         {
             AESCipher aes = AESCipher.Instance;
-            aes.Init(pzqnruq, pzqnruq);
+            aes.Init(cipherKey, cipherKey);
 
-            var test = aes.Decrypt(PlayerPrefs.GetString(key));
-            return float.Parse(test);
+            return float.Parse(aes.Decrypt(PlayerPrefs.GetString(key)));
         }
         set
         {
@@ -143,12 +138,12 @@ public class ProtectTypeSave
 
             // Converts with the current culture, and float.Parse reads it back with the same
             // culture.
-            var sValue = value.ToString();
+            var strValue = value.ToString();
 
             AESCipher aes = AESCipher.Instance;
-            aes.Init(pzqnruq, pzqnruq);
+            aes.Init(cipherKey, cipherKey);
 
-            PlayerPrefs.SetString(key, aes.Encrypt(sValue));
+            PlayerPrefs.SetString(key, aes.Encrypt(strValue));
         }
     }
 
@@ -157,21 +152,18 @@ public class ProtectTypeSave
         get
         {
             AESCipher aes = AESCipher.Instance;
-            aes.Init(pzqnruq, pzqnruq);
+            aes.Init(cipherKey, cipherKey);
 
-            var test = aes.Decrypt(PlayerPrefs.GetString(key));
-            return test;
+            return aes.Decrypt(PlayerPrefs.GetString(key));
         }
         set
         {
             do_not_hacking_s = value;
 
-            var strValue = value;
-
             AESCipher aes = AESCipher.Instance;
-            aes.Init(pzqnruq, pzqnruq);
+            aes.Init(cipherKey, cipherKey);
 
-            PlayerPrefs.SetString(key, aes.Encrypt(strValue));
+            PlayerPrefs.SetString(key, aes.Encrypt(value));
         }
     }
 
