@@ -332,8 +332,7 @@ public class FallingObject : MonoBehaviour
                 // The velocity term is multiplied by zero, so the dust spawns at the object's x,
                 // at height 1.5.
                 m_fallingObjectManager.m_boundParticle.transform.position = new Vector3(transform.position.x + GetComponent<Rigidbody>().velocity.x * 0, 1.5f, -2);
-                ParticleEmitter particle = m_fallingObjectManager.m_boundParticle.GetComponent<ParticleEmitter>();
-                particle.emit = true;
+                m_fallingObjectManager.m_boundParticle.GetComponent<ParticleEmitter>().emit = true;
                 m_fallingObjectManager.m_boundParticle.GetComponent<Renderer>().enabled = true;
                 // The string form is used so the coroutine can be stopped by name if needed.
                 StartCoroutine("DisableParticle");

@@ -229,9 +229,9 @@ public class PunchManager : MonoBehaviour
                 reflectionAngle *= 180f / Mathf.PI;
 
                 //현재 위치 방향
-                float a = this.transform.position.x - m_gideLine.position.x;
-                float b = this.transform.position.y - m_gideLine.position.y;
-                float currentAngle = Mathf.Atan2(b, a);
+                float currentDirX = this.transform.position.x - m_gideLine.position.x;
+                float currentDirY = this.transform.position.y - m_gideLine.position.y;
+                float currentAngle = Mathf.Atan2(currentDirY, currentDirX);
                 currentAngle *= 180f / Mathf.PI;
 
                 //부딪친 방향 값과 현재 방향값... 값이 낮을수록 받을 점수가 높음

@@ -158,7 +158,7 @@ public class UIAcheive : MonoBehaviour {
             // 0.05 = 1.2 + 0.3 = 1.5 %. The sum is a float, so the printed text can show float
             // rounding digits.
             _bonuseLabel.text = Localization.instance.Get("Acheive") + " ( " + DataManager.Instance._achevieCount.Value + " / " + acheiveManager._acheivetList.Count + " )" 
-                + "     [FF9900]" + Localization.instance.Get("DistanceBonuse") + " + " + (float)((float)DataManager.Instance._achevieCount.Value * 0.3f + (float)DataManager.Instance._reAchvieCount.Value * 0.05f ) + " %";
+                + "     [FF9900]" + Localization.instance.Get("DistanceBonuse") + " + " + (DataManager.Instance._achevieCount.Value * 0.3f + DataManager.Instance._reAchvieCount.Value * 0.05f ) + " %";
         }
     }
 

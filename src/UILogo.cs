@@ -3,7 +3,7 @@ using UnityEngine;
 public class UILogo : MonoBehaviour
 {
     private float m_time = 0;
-    private bool m_isBGMPlay = false;
+    private bool m_isFadeOutStarted = false;
     private delegate void UpdateDelegate();
     private UpdateDelegate updateSceneDelegate;
     public GameObject m_panelFadeInOut;
@@ -68,9 +68,9 @@ public class UILogo : MonoBehaviour
     private void UpdateSceneRun()
     {
         m_time -= Time.deltaTime;
-        if (m_time < 0 && m_isBGMPlay == false)
+        if (m_time < 0 && m_isFadeOutStarted == false)
         {
-            m_isBGMPlay = true;
+            m_isFadeOutStarted = true;
             updateSceneDelegate = UpdateSceneFadeOut;
         }
 

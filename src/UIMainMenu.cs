@@ -312,7 +312,7 @@ public class UIMainMenu : MonoBehaviour {
         // The toggle is looked up only once; after the first popup is destroyed the cached
         // reference points to a destroyed object.
         if (m_soundButton2 == null)
-            m_soundButton2 = UIController.Instance.m_popup.transform.Find("Sound").GetComponent<UIToggle>() as UIToggle;
+            m_soundButton2 = UIController.Instance.m_popup.transform.Find("Sound").GetComponent<UIToggle>();
         Alpha2 = m_soundButton2.gameObject.transform.Find("Background").gameObject.GetComponent<TweenAlpha>();
         // The toggle value is inverted relative to sound: value true means muted, matching
         // SoundClick2.

@@ -482,7 +482,7 @@ public class UIRankPanelManager : MonoBehaviour {
             print(_myRank + "th (" + _myRank + "/" + (string)_wwwRankManager._responseData["count"] + ")");
             // Rank as a truncated percentage of this week's active players. For example, 37 of 500
             // gives "7%".
-            string rate = ((int)((float)_myRank / (float)_wwwRankManager._responseData["count"].AsFloat * 100)).ToString();
+            string rate = ((int)((float)_myRank / _wwwRankManager._responseData["count"].AsFloat * 100)).ToString();
             _rankPanel.GetComponent<RankPanelManager>()._sumDistanceRankLabel.text = _myRank + "th (" + rate + "%)";
             _rankPanel.GetComponent<RankPanelManager>()._sumDistanceScoreLabel.text = _myScore.ToString() + "m";
 

@@ -31,8 +31,7 @@ namespace Ad_Reward
                 return 1.0f;
             }
             //비율을 구한다.
-            float _rate = (remainTimeUntilCanShow)/(COOLTIME);
-            return _rate;
+            return (remainTimeUntilCanShow)/(COOLTIME);
         }
 
 
@@ -50,8 +49,8 @@ namespace Ad_Reward
                 remainTimeUntilCanShow = (float)-startTimespan.TotalSeconds;
 
             }
-            TimeSpan _t = new TimeSpan(0, 0, (int)remainTimeUntilCanShow);
-            return $"{_t.Minutes:00}:{_t.Seconds:00}";
+            TimeSpan remainTimespan = new TimeSpan(0, 0, (int)remainTimeUntilCanShow);
+            return $"{remainTimespan.Minutes:00}:{remainTimespan.Seconds:00}";
         }
 
     }
