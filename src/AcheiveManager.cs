@@ -744,7 +744,7 @@ public class AcheiveManager : MonoBehaviour
                                 // The mammoth skill tops out at mammothMaxLevel (5): at that level
                                 // a value above 5 keeps the ruby level, else the mammoth level
                                 // replaces it.
-                                if (_acheivetList[i].curAmount > 5 && DataManager.Instance.mammothSkillLevel.Value >= GameManager.Instance.mammothMaxLevel)
+                                if (_acheivetList[i].curAmount > GameManager.Instance.mammothMaxLevel && DataManager.Instance.mammothSkillLevel.Value >= GameManager.Instance.mammothMaxLevel)
                                 {
                                     _acheivetList[i].curAmount = DataManager.Instance.moreRubySkillLevel.Value;
                                 }
@@ -815,7 +815,7 @@ public class AcheiveManager : MonoBehaviour
             {
                 // 현재 체크 값을 설정함
                 _acheivetList[i].curAmount = 7;
-                for (int j = 0; j < 7; ++j)
+                for (int j = 0; j < DataManager.SKIN_COUNT; ++j)
                 {
                     if (_acheivetList[i].curAmount > DataManager.Instance.GetSkinUnlock(j))
                     {

@@ -28,12 +28,12 @@ public class AttendanceManager {
     }
 
     // button Enable
-    public bool[] _buttonEnable = new bool[7] ;
+    public bool[] _buttonEnable = new bool[MAX_ATTENDANCE_DAY] ;
 
     /// <summary>
     /// Index k is day k+1; blocked means already claimed, and button enabled means claimable today.
     /// </summary>
-    public bool[] _blockEnable = new bool[7] ;
+    public bool[] _blockEnable = new bool[MAX_ATTENDANCE_DAY] ;
 
     private void Init()
     {

@@ -370,12 +370,12 @@ public class PunchManager : MonoBehaviour
         //보스 업적 달성 처리
         if (collider.name == "Meteo Parent")
         {
-            if (DataManager.Instance.curCharMode.Value == 0)
+            if (DataManager.Instance.curCharMode.Value == (int)CharMode.CHAR_GIANT)
             {
                 if(AcheiveManager.Instance.CheckAmountValue(AcheiveManager.EAcheive.PunchingMeteoGiantBABA))
                     DataManager.Instance._punchingMeteoGiantBABACount.Value += 1;
             }
-            if (DataManager.Instance.curCharMode.Value == 5)
+            if (DataManager.Instance.curCharMode.Value == (int)CharMode.CHAR_ROBOT)
             {
                 if (AcheiveManager.Instance.CheckAmountValue(AcheiveManager.EAcheive.PunchingMetaoRobotBABA))
                     DataManager.Instance._punchingMetaoRobotBABACount.Value += 1;
@@ -383,7 +383,7 @@ public class PunchManager : MonoBehaviour
         }
         else if (collider.name == "UFO Parent")
         {
-            if (DataManager.Instance.curCharMode.Value == 1)
+            if (DataManager.Instance.curCharMode.Value == (int)CharMode.CHAR_ZOMBIE)
             {
                 if (AcheiveManager.Instance.CheckAmountValue(AcheiveManager.EAcheive.PunchingUFOZombieBABA))
                     DataManager.Instance._punchingUFOZombieBABACount.Value += 1;
@@ -391,7 +391,7 @@ public class PunchManager : MonoBehaviour
         }
         else if (collider.name == "Bug Parent")
         {
-            if (DataManager.Instance.curCharMode.Value == 2)
+            if (DataManager.Instance.curCharMode.Value == (int)CharMode.CHAR_GOLEM)
             {
                 if (AcheiveManager.Instance.CheckAmountValue(AcheiveManager.EAcheive.PunchingBugGolemBABA))
                     DataManager.Instance._punchingBugGolemBABACount.Value += 1;
@@ -399,7 +399,7 @@ public class PunchManager : MonoBehaviour
         }
         else if (collider.name == "Drum Parent")
         {
-            if (DataManager.Instance.curCharMode.Value == 3)
+            if (DataManager.Instance.curCharMode.Value == (int)CharMode.CHAR_SANTA)
             {
                 if (AcheiveManager.Instance.CheckAmountValue(AcheiveManager.EAcheive.PunchingWasteSantaBABA))
                     DataManager.Instance._punchingWasteSantaBABACount.Value += 1;
@@ -407,7 +407,7 @@ public class PunchManager : MonoBehaviour
         }
         else if (collider.name == "Roket1 Parent" || collider.name == "Roket2 Parent")
         {
-            if (DataManager.Instance.curCharMode.Value == 4)
+            if (DataManager.Instance.curCharMode.Value == (int)CharMode.CHAR_GANG)
             {
                 if (AcheiveManager.Instance.CheckAmountValue(AcheiveManager.EAcheive.PunchingMissileGangBABA))
                     DataManager.Instance._punchingMissileGangBABACount.Value += 1;

@@ -43,7 +43,7 @@ public class RobotBABACheckboxClick : MonoBehaviour {
 		// Waits one frame so DataManager's unlock state is set before it is read.
 		yield return null;
 
-		int charMode = 5;
+		int charMode = (int)CharMode.CHAR_ROBOT;
 
 		//잠금 상태 파악.
 		_Check (charMode);
@@ -84,7 +84,7 @@ public class RobotBABACheckboxClick : MonoBehaviour {
 		SoundManager.Instance.PlayEffect  (SoundManager.EEffect.UIClick);
 
 
-		int charMode = 5;
+		int charMode = (int)CharMode.CHAR_ROBOT;
 
 		int curPrice = 0;
 		// Price is looked up only below level 5; at 5 or more curPrice stays 0, so curAP is zero
@@ -142,7 +142,7 @@ public class RobotBABACheckboxClick : MonoBehaviour {
 		SoundManager.Instance.PlayEffect  (SoundManager.EEffect.UIClick);
 		if(state == UIPopupState.UIPopupStateSubmit)
 		{
-			int curCharMode = 5;
+			int curCharMode = (int)CharMode.CHAR_ROBOT;
 			// Charges the level 0 price, so it must run before SetSkinUnlock changes the level.
 			DataManager.Instance.haveRuby.Value -= GameManager.Instance.CharUnLockPrices (curCharMode, DataManager.Instance.GetSkinUnlock(curCharMode));
 			// Unlocking here always sets level 1; later upgrades go through the skin panel.

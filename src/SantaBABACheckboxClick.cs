@@ -39,7 +39,7 @@ public class SantaBABACheckboxClick : MonoBehaviour {
 	IEnumerator enableInit() {
 		// One frame of delay so unlock data is set before the lock check reads it.
 		yield return null;
-		int charMode = 3; //산타 인덱스 = 3;
+		int charMode = (int)CharMode.CHAR_SANTA; //산타 인덱스 = 3;
 		
 		//잠금 상태 파악.
 		_Check (charMode);
@@ -79,7 +79,7 @@ public class SantaBABACheckboxClick : MonoBehaviour {
 		SoundManager.Instance.PlayEffect  (SoundManager.EEffect.UIClick);
 
 
-		int curCharMode = 3; //산타 인덱스 = 3;
+		int curCharMode = (int)CharMode.CHAR_SANTA; //산타 인덱스 = 3;
 
 		int curPrice = 0;
 		// Below level 5 the price comes from the table; at 5 or more it stays 0, so curAP cannot
@@ -136,7 +136,7 @@ public class SantaBABACheckboxClick : MonoBehaviour {
 		SoundManager.Instance.PlayEffect  (SoundManager.EEffect.UIClick);
 		if(state == UIPopupState.UIPopupStateSubmit)
 		{
-			int curCharMode = 3; //산타 인덱스 = 3;
+			int curCharMode = (int)CharMode.CHAR_SANTA; //산타 인덱스 = 3;
 			// Uses the price for the current level, which is 0 while locked; keep this before
 			// SetSkinUnlock.
 			DataManager.Instance.haveRuby.Value -= GameManager.Instance.CharUnLockPrices (curCharMode, DataManager.Instance.GetSkinUnlock(curCharMode));

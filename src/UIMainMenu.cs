@@ -384,7 +384,7 @@ public class UIMainMenu : MonoBehaviour {
 
         // Applies the seven flag pairs; the builder is cleared each loop so names are Day1 to
         // Day7, not accumulated.
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < AttendanceManager.MAX_ATTENDANCE_DAY; i++)
         {
             Transform day = UIController.Instance.m_popup.transform.Find(sb.Append("Day").Append(i + 1).ToString());
             day.GetComponent<Collider>().enabled = AttendanceManager.instance._buttonEnable[i];

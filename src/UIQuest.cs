@@ -28,7 +28,7 @@ public class UIQuest : MonoBehaviour
     {
         // Assumes questList holds at least 30 entries, and that questParent has children Quest0 to
         // Quest29, each with "check" and "Label".
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < QuestManager.QUEST_COUNT; i++)
         {
             quest = Localization.instance.Get(questManager.questList[i].attribute) + " ( ";
 

@@ -155,7 +155,7 @@ public class UISkin : MonoBehaviour
 			// for both.
 			if(m_dataManager.GetSkinUnlock (i)==0) level_cnt = 0;
 
-			int updatePowerValue = 6;
+			int updatePowerValue = GameManager.IncreseForce;
 
 			switch(i)
 			{
@@ -226,7 +226,7 @@ public class UISkin : MonoBehaviour
 	/// </summary>
 	public void OnClickGientBABA()
 	{
-		ClickSkin (0);
+		ClickSkin ((int)CharMode.CHAR_GIANT);
 	}
 
 	/// <summary>
@@ -234,7 +234,7 @@ public class UISkin : MonoBehaviour
 	/// </summary>
 	public void OnClickZombieBABA()
 	{
-		ClickSkin (1);
+		ClickSkin ((int)CharMode.CHAR_ZOMBIE);
 	}
 
 	/// <summary>
@@ -242,7 +242,7 @@ public class UISkin : MonoBehaviour
 	/// </summary>
 	public void OnClickGolemBABA()
 	{
-		ClickSkin (2);
+		ClickSkin ((int)CharMode.CHAR_GOLEM);
 	}
 
 	/// <summary>
@@ -250,7 +250,7 @@ public class UISkin : MonoBehaviour
 	/// </summary>
 	public void OnClickSantaBABA()
 	{
-		ClickSkin (3);
+		ClickSkin ((int)CharMode.CHAR_SANTA);
 	}
 
 	/// <summary>
@@ -258,7 +258,7 @@ public class UISkin : MonoBehaviour
 	/// </summary>
 	public void OnClickGangBABA()
 	{
-		ClickSkin (4);
+		ClickSkin ((int)CharMode.CHAR_GANG);
 	}
 
 	/// <summary>
@@ -266,7 +266,7 @@ public class UISkin : MonoBehaviour
 	/// </summary>
 	public void OnClickRobotBABA()
 	{
-		ClickSkin (5);
+		ClickSkin ((int)CharMode.CHAR_ROBOT);
 	}
 
 	/// <summary>
@@ -274,7 +274,7 @@ public class UISkin : MonoBehaviour
 	/// </summary>
 	public void OnClickPandaBABA()
 	{
-		ClickSkin (6);
+		ClickSkin ((int)CharMode.CHAR_PANDA);
 	}
 
 	/// <summary>

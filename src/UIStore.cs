@@ -49,11 +49,11 @@ public class UIStore : MonoBehaviour {
             base.gameObject.GetComponent<TweenPosition>().Play(true);
             if (SkillOrAcheive)
             {
-                m_taps[0].GetComponent<UIToggle>().value = SkillOrAcheive;
+                m_taps[(int)ETap.skill].GetComponent<UIToggle>().value = SkillOrAcheive;
             }
             else if(!SkillOrAcheive)
             {
-                m_taps[3].GetComponent<UIToggle>().value = !SkillOrAcheive;
+                m_taps[(int)ETap.acheive].GetComponent<UIToggle>().value = !SkillOrAcheive;
             }
             // A panel is shown only if its tab is toggled on and the tab object is active.
             // m_panels needs at least as many entries as m_taps.

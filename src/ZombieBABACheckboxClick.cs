@@ -42,7 +42,7 @@ public class ZombieBABACheckboxClick : MonoBehaviour {
 		// Waits a frame so unlock data is loaded before reading it.
 		yield return null;
 
-		int charMode = 1;  //좀비 인덱스
+		int charMode = (int)CharMode.CHAR_ZOMBIE;  //좀비 인덱스
 
 		//잠금 상태 파악.
 		_Check (charMode);
@@ -83,7 +83,7 @@ public class ZombieBABACheckboxClick : MonoBehaviour {
 		SoundManager.Instance.PlayEffect  (SoundManager.EEffect.UIClick);
 
 
-		int charMode = 1;  //좀비 인덱스
+		int charMode = (int)CharMode.CHAR_ZOMBIE;  //좀비 인덱스
 
 		int curPrice = 0;
 		//비정상 금액 이상 정상화
@@ -146,7 +146,7 @@ public class ZombieBABACheckboxClick : MonoBehaviour {
 		SoundManager.Instance.PlayEffect  (SoundManager.EEffect.UIClick);
 		if(state == UIPopupState.UIPopupStateSubmit)
 		{
-			int curCharMode = 1;  //좀비 인덱스
+			int curCharMode = (int)CharMode.CHAR_ZOMBIE;  //좀비 인덱스
 			// Charges at the current level (0 when locked) before the level is set; keep this
 			// order.
 			DataManager.Instance.haveRuby.Value -= GameManager.Instance.CharUnLockPrices (curCharMode, DataManager.Instance.GetSkinUnlock(curCharMode));
